@@ -6,7 +6,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using BririNix.Managers.AndroidManagers;
 using Microsoft.Xna.Framework;
 using Android.Gms.Ads;
 using BririNix.Helper;

@@ -1,9 +1,7 @@
 using BririNix.Classes;
-using BririNix.Classes.Layer;
 using BririNix.Classes.Menu;
 using BririNix.Classes.Message;
 using BririNix.Classes.MessageBox;
-using BririNix.Classes.Level;
 using BririNix.Classes.Storage;
 using BririNix.Classes.World;
 using BririNix.Managers.Audio;
@@ -16,9 +14,9 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using MessageBox = BririNix.Classes.MessageBox.MessageBox;
 
 namespace BririNix
 {
@@ -276,7 +274,7 @@ namespace BririNix
             SaveGame();
 
             Exit();
-            Activity.Finish();
+            Game.Activity.Finish();
         }
 
         #region space Methods for Update and Draw

@@ -96,7 +96,7 @@ namespace BririNix.Classes
             Sprite _parent = null,
             bool _enabled = true,
             bool _shadowEnable = true,
-            Vector2? _scale = null)
+            Vector2? scale = null)
             : base(_btnTextureDefault, _position, _parent)
         {
             shadowEnable = _shadowEnable;
@@ -115,10 +115,10 @@ namespace BririNix.Classes
             Enabled = _enabled;
             Title = _title;
 
-            // Without _scale, the Scale of 1 set by Sprite.Initialize stays.
-            if (_scale != null && _scale.HasValue)
+            // Without scale, the Scale of 1 set by Sprite.Initialize stays.
+            if (scale != null && scale.HasValue)
             {
-                Scale = _scale.Value;
+                Scale = scale.Value;
             }
 
             Texture = btnTextureDefault;

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Input;
 using System;
 using System.Linq;
 using BririNix.Classes.Effects.PhizicsEffects;
-using BririNix.Classes.Particles.Data;
 using BririNix.Managers.Input;
 using BririNix.Screens;
 using BririNix.Classes.World;

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using BririNix.Managers.Screen;
 using BririNix.Classes;
-using BririNix.Classes.Effects.AllEffects;
-using BririNix.GUILayout;
 using BririNix.Classes.Effects.PhizicsEffects;
 using BririNix.Helper;
 

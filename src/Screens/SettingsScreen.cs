@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using BririNix;
-using BririNix.Classes.Audio;
 using BririNix.Managers.Screen;
 using BririNix.Classes;
 

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using BririNix.Classes.Effects.PhizicsEffects;
-using BririNix.Classes.Enums;
 using BririNix.Classes.Effects.VisibleEffects;
 using BririNix.Managers.Input;
 using BririNix.Screens;

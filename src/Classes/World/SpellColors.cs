@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using BririNix;
 using BririNix.Classes;
 using BririNix.Classes.World;
-using BririNix.Classes.Other;
 using BririNix.Managers.Input;
 
 namespace BririNix.Classes.World

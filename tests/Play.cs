@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Threading.Tasks;
+using BririNix;
+using BririNix.Classes;
+using BririNix.Classes.World;
+using BririNix.Managers.Screen;
+using BririNix.Screens;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BririNix.Tests
+{
+    /// <summary>
+    /// Runs the real game in a window under Xvfb, as the launcher starts it, and plays a script
+    /// inside its loop: the script yields a number of frames to wait, or another script to play
+    /// first. Mouse and keys go through the X server with xdotool, as a player's do.
+    /// </summary>
+    public sealed class Play : GameComponent
+    {
+        private readonly Stack<IEnumerator<object>> scripts = new Stack<IEnumerator<object>>();
+        private int wait;
+        private ExceptionDispatchInfo failure;
+
+        public static string SaveFolder { get; private set; }
+
+        public static string SaveFile
+        {
+            get { return Path.Combine(SaveFolder, "BririNix", "data.sav"); }
+        }
+
+        private Play(Game game, IEnumerable<object> script) : base(game)
+        {
+            scripts.Push(script.GetEnumerator());
+        }
+
+        /// <summary>
+        /// A fresh storage folder, so no user's save is touched; a test may put a save in it first.
+        /// </summary>
+        public static void NewSaveFolder()
+        {
+            SaveFolder = Path.Combine(Path.GetTempPath(), "bririnix-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(SaveFolder);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveFolder);
+        }
+
+        /// <summary>
+        /// MonoGame takes the first thread that touches it as its UI thread, so every game of the
+        /// test run is started on this one.
+        /// </summary>
+        private static readonly TaskFactory GameThread = new TaskFactory(new GameThreadScheduler());
+
+        private sealed class GameThreadScheduler : TaskScheduler
+        {
+            private readonly System.Collections.Concurrent.BlockingCollection<Task> tasks = new System.Collections.Concurrent.BlockingCollection<Task>();
+
+            public GameThreadScheduler()
+            {
+                new Thread(() => { foreach (var task in tasks.GetConsumingEnumerable()) TryExecuteTask(task); }) { IsBackground = true }.Start();
+            }
+
+            protected override void QueueTask(Task task) => tasks.Add(task);
+            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => false;
+            protected override IEnumerable<Task> GetScheduledTasks() => tasks;
+        }
+
+        public static Task OnGameThread(Action action)
+        {
+            return GameThread.StartNew(action);
+        }
+
+        public static void Run(Func<IEnumerable<object>> script, bool newSaveFolder = true)
+        {
+            OnGameThread(() => RunHere(script, newSaveFolder)).GetAwaiter().GetResult();
+        }
+
+        private static void RunHere(Func<IEnumerable<object>> script, bool newSaveFolder)
+        {
+            if (newSaveFolder)
+                NewSaveFolder();
+
+            // A new process would start with these empty.
+            GameScreen.world = null;
+            MainGame.help = null;
+            World.lastCheckArea = 0;
+            ScoresScreen.currentResult = -1;
+            MainGame.fullScreen = false;
+            MainGame.mouseVisible = true;
+
+            Game.Activity = new BririNix.Activity();
+            var game = new MainGame();
+            var play = new Play(game, script());
+            game.Components.Add(play);
+            game.Run();
+            play.failure?.Throw();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            if (failure != null || wait-- > 0)
+                return;
+            try
+            {
+                while (scripts.Count > 0)
+                {
+                    var top = scripts.Peek();
+                    if (!top.MoveNext())
+                    {
+                        scripts.Pop();
+                        continue;
+                    }
+                    if (top.Current is IEnumerable<object> next)
+                    {
+                        scripts.Push(next.GetEnumerator());
+                        continue;
+                    }
+                    wait = (int)top.Current;
+                    return;
+                }
+            }
+            catch (Exception e)
+            {
+                failure = ExceptionDispatchInfo.Capture(e);
+            }
+            Game.Exit();
+        }
+
+        public static Screen Screen
+        {
+            get { return MainGame.screenManager.GetCurrentScreen(); }
+        }
+
+        public static World World
+        {
+            get { return GameScreen.world; }
+        }
+
+        public static void Xdotool(params string[] args)
+        {
+            var info = new ProcessStartInfo("xdotool") { RedirectStandardError = true };
+            foreach (var arg in args)
+                info.ArgumentList.Add(arg);
+            using (var process = Process.Start(info))
+                process.WaitForExit();
+        }
+
+        /// <summary>
+        /// Moves the pointer over a point of the 768x1024 playfield.
+        /// </summary>
+        public static IEnumerable<object> Point(Vector2 point)
+        {
+            var bounds = MainGame.instance.Window.ClientBounds;
+            var window = (point + new Vector2(MainGame.mouseXOffset, MainGame.mouseYOffset)) * MainGame.scale;
+            Xdotool("mousemove", ((int)Math.Round(bounds.X + window.X)).ToString(), ((int)Math.Round(bounds.Y + window.Y)).ToString());
+            yield return 3;
+        }
+
+        /// <summary>
+        /// Presses and releases the left button over a point, some frames apart, and waits until a
+        /// button's jump has ended and its click has run.
+        /// </summary>
+        public static IEnumerable<object> Click(Vector2 point, int after = 20)
+        {
+            yield return Point(point);
+            Xdotool("mousedown", "1");
+            yield return 3;
+            Xdotool("mouseup", "1");
+            yield return after;
+        }
+
+        public static IEnumerable<object> Click(float x, float y, int after = 20)
+        {
+            return Click(new Vector2(x, y), after);
+        }
+
+        public static IEnumerable<object> Key(string key, int after = 3)
+        {
+            Xdotool("keydown", key);
+            yield return 3;
+            Xdotool("keyup", key);
+            yield return after;
+        }
+
+        /// <summary>
+        /// A click on the logo skips its wait and opens the menu.
+        /// </summary>
+        public static IEnumerable<object> ToMenu()
+        {
+            yield return 2;
+            yield return Click(MainGame.ScreenOrigin);
+            Assert.IsType<MenuScreen>(Screen);
+        }
+
+        public static IEnumerable<object> ToGame()
+        {
+            yield return ToMenu();
+            yield return Click(MainGame.ScreenOrigin.X, 640, 40);
+            Assert.IsType<GameScreen>(Screen);
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            var type = owner.GetType();
+            var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            return (T)field.GetValue(owner);
+        }
+    }
+}
