@@ -28,6 +28,7 @@ namespace BririNix.Tests
             Assert.IsType<MenuScreen>(MainGame.screenManager.GetCurrentScreen());
             Assert.InRange((clock.Elapsed - started).TotalSeconds, 4.5, 8);
 
+            Play.Games.Add(MainGame.instance);
             MainGame.instance.Exit();
             Assert.True(host.Wait(TimeSpan.FromSeconds(30)));
         }

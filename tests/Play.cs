@@ -22,10 +22,11 @@ namespace BririNix.Tests
     /// inside its loop: the script yields a number of frames to wait, or another script to play
     /// first. Mouse and keys go through the X server with xdotool, as a player's do.
     /// </summary>
-    public sealed class Play : GameComponent
+    public sealed class Play : DrawableGameComponent
     {
         private readonly Stack<IEnumerator<object>> scripts = new Stack<IEnumerator<object>>();
-        private int wait;
+        private int frame;
+        private int resumeFrame;
         private ExceptionDispatchInfo failure;
 
         public static string SaveFolder { get; private set; }
@@ -75,6 +76,12 @@ namespace BririNix.Tests
             return GameThread.StartNew(action);
         }
 
+        /// <summary>
+        /// Every game of the test run stays referenced: a finalized game would close its window
+        /// under the one that is playing.
+        /// </summary>
+        public static readonly List<Game> Games = new List<Game>();
+
         public static void Run(Func<IEnumerable<object>> script, bool newSaveFolder = true)
         {
             OnGameThread(() => RunHere(script, newSaveFolder)).GetAwaiter().GetResult();
@@ -95,16 +102,29 @@ namespace BririNix.Tests
 
             Game.Activity = new BririNix.Activity();
             var game = new MainGame();
+            Games.Add(game);
             var play = new Play(game, script());
             game.Components.Add(play);
             game.Run();
             play.failure?.Throw();
         }
 
+        /// <summary>
+        /// Frames are counted by draws: each one follows a pass of the window's event loop.
+        /// </summary>
+        public override void Draw(GameTime gameTime)
+        {
+            frame++;
+        }
+
+        /// <summary>
+        /// Runs the script up to its next wait. Waiting 0 frames resumes at the next update.
+        /// </summary>
         public override void Update(GameTime gameTime)
         {
-            if (failure != null || wait-- > 0)
+            if (failure != null || frame < resumeFrame)
                 return;
+            resumeFrame = int.MaxValue;
             try
             {
                 while (scripts.Count > 0)
@@ -120,7 +140,7 @@ namespace BririNix.Tests
                         scripts.Push(next.GetEnumerator());
                         continue;
                     }
-                    wait = (int)top.Current;
+                    resumeFrame = frame + (int)top.Current;
                     return;
                 }
             }
@@ -202,6 +222,73 @@ namespace BririNix.Tests
             yield return ToMenu();
             yield return Click(MainGame.ScreenOrigin.X, 640, 40);
             Assert.IsType<GameScreen>(Screen);
+        }
+
+        /// <summary>
+        /// Skips the tutorial level with N and waits until the "Level 2" message has gone, since a
+        /// shot is not taken while a message shows.
+        /// </summary>
+        public static IEnumerable<object> ToLevel2()
+        {
+            yield return ToGame();
+            yield return Key("n", 60);
+            Assert.Equal(2, World.Level);
+            Assert.False(MainGame.message.isVisible);
+        }
+
+        /// <summary>
+        /// The centre of a board cell, or of a collector strip's front rune for a coordinate one
+        /// step outside the board.
+        /// </summary>
+        public static Vector2 Cell(int x, int y)
+        {
+            return new Vector2(x, y) * BririNix.Classes.World.World.cellSize + BririNix.Classes.World.World.worldOffset;
+        }
+
+        /// <summary>
+        /// Lays out a board: each rune rests in its cell, as the runes of a generated level do.
+        /// </summary>
+        public static Cell[,] Board(params (int x, int y, CellColors color)[] runes)
+        {
+            var area = new Cell[BririNix.Classes.World.World.worldSizeX, BririNix.Classes.World.World.worldSizeY];
+            foreach (var rune in runes)
+                area[rune.x, rune.y] = Rune(rune.x, rune.y, rune.color);
+            BririNix.Classes.World.World.area = area;
+            return area;
+        }
+
+        public static Cell Rune(int x, int y, CellColors color)
+        {
+            return new Cell(color) { position = Cell(x, y), newposition = Cell(x, y) };
+        }
+
+        /// <summary>
+        /// Sets the colour of the rune a collector strip fires next.
+        /// </summary>
+        public static void Load(int x, int y, CellColors color)
+        {
+            World.collectors[new Vector2(x, y)].cells[0].color = color;
+        }
+
+        /// <summary>
+        /// Where to click a collector strip, named by its coordinate one step outside the board.
+        /// </summary>
+        public static Vector2 Strip(int x, int y)
+        {
+            var collector = World.collectors[new Vector2(x, y)];
+            return collector.position - collector.direction * BririNix.Classes.World.World.cellOrigin;
+        }
+
+        /// <summary>
+        /// Waits frame by frame until the condition holds, failing after ten seconds of frames.
+        /// </summary>
+        public static IEnumerable<object> Until(Func<bool> condition, int frames = 600)
+        {
+            while (!condition())
+            {
+                Assert.True(frames-- > 0, "the game never got there");
+                yield return 1;
+            }
         }
 
         public static T Field<T>(object owner, string name)
