@@ -20,7 +20,7 @@ namespace BririNix.Tests
                 yield return ToMenu();
                 yield return Click(384, 640, 40);
                 Assert.IsType<GameScreen>(Screen);
-                Assert.NotNull(World);
+                Assert.NotNull(Playing);
 
                 // Settings' Exit leads back to the menu.
                 yield return Click(708, 60);

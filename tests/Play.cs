@@ -156,7 +156,7 @@ namespace BririNix.Tests
             get { return MainGame.screenManager.GetCurrentScreen(); }
         }
 
-        public static World World
+        public static World Playing
         {
             get { return GameScreen.world; }
         }
@@ -232,7 +232,7 @@ namespace BririNix.Tests
         {
             yield return ToGame();
             yield return Key("n", 60);
-            Assert.Equal(2, World.Level);
+            Assert.Equal(2, Playing.Level);
             Assert.False(MainGame.message.isVisible);
         }
 
@@ -267,7 +267,7 @@ namespace BririNix.Tests
         /// </summary>
         public static void Load(int x, int y, CellColors color)
         {
-            World.collectors[new Vector2(x, y)].cells[0].color = color;
+            Playing.collectors[new Vector2(x, y)].cells[0].color = color;
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace BririNix.Tests
         /// </summary>
         public static Vector2 Strip(int x, int y)
         {
-            var collector = World.collectors[new Vector2(x, y)];
+            var collector = Playing.collectors[new Vector2(x, y)];
             return collector.position - collector.direction * BririNix.Classes.World.World.cellOrigin;
         }
 

@@ -55,20 +55,20 @@ namespace BririNix.Tests
             IEnumerable<object> Script()
             {
                 yield return ToLevel2();
-                World.score = 40;
+                Playing.score = 40;
 
                 yield return Click(708, 60);
                 Assert.IsType<SettingsScreen>(Screen);
                 yield return Click(384, 580);
                 Assert.IsType<GameScreen>(Screen);
-                Assert.Equal(2, World.Level);
-                Assert.Equal(40, World.score);
+                Assert.Equal(2, Playing.Level);
+                Assert.Equal(40, Playing.score);
 
                 yield return Click(708, 60);
                 yield return Click(384, 680);
                 Assert.IsType<GameScreen>(Screen);
-                Assert.Equal(1, World.Level);
-                Assert.Equal(0, World.score);
+                Assert.Equal(1, Playing.Level);
+                Assert.Equal(0, Playing.score);
             }
         }
 
@@ -84,7 +84,7 @@ namespace BririNix.Tests
                 yield return Click(384, 580);
                 yield return Click(384, 680);
                 Assert.IsType<SettingsScreen>(Screen);
-                Assert.Null(World);
+                Assert.Null(Playing);
             }
         }
     }
