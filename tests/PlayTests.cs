@@ -162,7 +162,7 @@ namespace BririNix.Tests
         }
 
         [Fact]
-        public void NSkipsALevel()
+        public void NSkipsALevelAndTheNewLevelIsSaved()
         {
             Run(Script);
 
@@ -173,6 +173,7 @@ namespace BririNix.Tests
                 yield return Key("n");
                 Assert.Equal(3, Playing.Level);
                 Assert.NotSame(before, World.area);
+                Assert.Contains("<level>3</level>", System.IO.File.ReadAllText(SaveFile));
             }
         }
     }
