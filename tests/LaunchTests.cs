@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using BririNix.Screens;
 using Xunit;
 
@@ -10,7 +11,7 @@ namespace BririNix.Tests
     public class LaunchTests
     {
         [Fact]
-        public void TheLauncherShowsTheLogoThenTheMenu()
+        public async Task TheLauncherShowsTheLogoThenTheMenu()
         {
             Play.NewSaveFolder();
             MainGame.screenManager = null;
@@ -30,7 +31,7 @@ namespace BririNix.Tests
 
             Play.Games.Add(MainGame.instance);
             MainGame.instance.Exit();
-            Assert.True(host.Wait(TimeSpan.FromSeconds(30)));
+            await host.WaitAsync(TimeSpan.FromSeconds(30));
         }
     }
 }
