@@ -52,6 +52,16 @@ namespace BririNix.Tests
         }
 
         /// <summary>
+        /// A fresh storage folder that holds the given save.
+        /// </summary>
+        public static void NewSaveFolder(string save)
+        {
+            NewSaveFolder();
+            Directory.CreateDirectory(Path.GetDirectoryName(SaveFile));
+            File.WriteAllText(SaveFile, save);
+        }
+
+        /// <summary>
         /// MonoGame takes the first thread that touches it as its UI thread, so every game of the
         /// test run is started on this one.
         /// </summary>

@@ -52,9 +52,7 @@ namespace BririNix.Tests
         [Fact]
         public void ASaveThatDoesNotParseLeavesTheDefaults()
         {
-            NewSaveFolder();
-            Directory.CreateDirectory(Path.GetDirectoryName(SaveFile));
-            File.WriteAllText(SaveFile, "<GameStatus><MusicVolume>0</MusicVolume><WorldStatus><scores>40");
+            NewSaveFolder("<GameStatus><MusicVolume>0</MusicVolume><WorldStatus><scores>40");
             Run(Script, newSaveFolder: false);
 
             IEnumerable<object> Script()

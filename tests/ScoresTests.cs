@@ -13,9 +13,7 @@ namespace BririNix.Tests
         [Fact]
         public void TheScoresScreenListsTheSavedResultsHighestFirst()
         {
-            NewSaveFolder();
-            Directory.CreateDirectory(Path.GetDirectoryName(SaveFile));
-            File.WriteAllText(SaveFile, "<GameStatus><Players>"
+            NewSaveFolder("<GameStatus><Players>"
                 + "<Player><Level>2</Level><Score>15</Score></Player>"
                 + "<Player><Level>5</Level><Score>90</Score></Player>"
                 + "<Player><Level>3</Level><Score>40</Score></Player>"
