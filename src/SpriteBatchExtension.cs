@@ -68,7 +68,8 @@ public static class SpriteBatchExtension
 
     /// <summary>
     /// Splits on newlines, then wraps each too-wide line at spaces to fit the rectangle width;
-    /// lines are stacked from the rectangle top down. Null or empty text draws nothing.
+    /// lines are stacked from the rectangle top down. Sizes are measured at the given scale. Null
+    /// or empty text draws nothing.
     /// </summary>
     public static void DrawText(this SpriteBatch spriteBatch, SpriteFont font, String text, Color backColor, Color frontColor, Vector2 scale, 
         Rectangle rectangle, TextAlign textAlign = TextAlign.Left, TextStyle textStyle = TextStyle.Bordered)
@@ -85,7 +86,7 @@ public static class SpriteBatchExtension
             {
                 // A line narrower than the rectangle is kept whole; otherwise it is wrapped word
                 // by word.
-                if (font.MeasureString(line).X < rectangle.Width)
+                if (font.MeasureString(line).X * scale.X < rectangle.Width)
                 {
                     textToDraw.Add(line);
                 }
@@ -98,7 +99,7 @@ public static class SpriteBatchExtension
                     {
                         // A word wider than the rectangle on its own still goes on a line, so
                         // wrapped lines can overflow; the first flush may add an empty line.
-                        if (font.MeasureString(temp + " " + item).X > rectangle.Width)
+                        if (font.MeasureString(temp + " " + item).X * scale.X > rectangle.Width)
                         {
                             textToDraw.Add(temp);
                             temp = "";
@@ -119,19 +120,21 @@ public static class SpriteBatchExtension
             foreach (var item in textToDraw)
             {
                 Vector2 measure = font.MeasureString(item);
-                // Origin is the line's center, so the X values below place the center: left adds
-                // half width, right subtracts it.
+                // Origin is the line's center in font units, which DrawString scales with the
+                // text; the X values below place the center: left adds half the scaled width,
+                // right subtracts it.
                 Vector2 origin = measure / 2;
+                measure *= scale;
                 // Each line's own height is used, so lines of differing height can space unevenly.
                 Vector2 position = new Vector2(rectangle.X, rectangle.Y + measure.Y * textCount);
 
                 switch (textAlign)
                 {
                     case TextAlign.Left:
-                        position.X = rectangle.X + origin.X;
+                        position.X = rectangle.X + measure.X / 2;
                         break;
                     case TextAlign.Right:
-                        position.X = rectangle.X + rectangle.Width - origin.X;
+                        position.X = rectangle.X + rectangle.Width - measure.X / 2;
                         break;
                     case TextAlign.Center:
                         position.X = rectangle.X + rectangle.Width / 2;

@@ -194,8 +194,8 @@ namespace BririNix.Classes
                                     if (accepted)
                                     {
                                         click();
-                                        clicked = false;
                                     }
+                                    clicked = false;
                                 }
                             }
                         }
@@ -245,15 +245,16 @@ namespace BririNix.Classes
 
                 if (iconTexture != null)
                 {
-                    Vector2 iconTexturePosition = Position - iconPosition - new Vector2(iconTexture.Width, iconTexture.Height) / 2;
-                    Vector2 iconTextureOrigin = iconPosition + iconTexturePosition;
+                    // The icon's centre sits at Position - iconPosition and it scales about it.
+                    Vector2 iconTexturePosition = Position - iconPosition;
+                    Vector2 iconTextureOrigin = new Vector2(iconTexture.Width, iconTexture.Height) / 2;
                     MainGame.spriteBatch.Draw(
                          iconTexture,
-                         iconTextureOrigin,
+                         iconTexturePosition,
                          null,
                          Color.White * Alpfa,
                          0.0f,
-                         iconTexturePosition,
+                         iconTextureOrigin,
                          Scale,
                          SpriteEffects.None,
                          0.0f);

@@ -17,6 +17,7 @@ namespace BririNix.Screens
         private Sprite logoSprite;
         private Timer timer;
         private ZoomEffect zoomEffect;
+        private volatile bool timeElapsed;
 
         public override void Initialize()
         {
@@ -45,9 +46,10 @@ namespace BririNix.Screens
 
         void timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            // Stopping first keeps the repeating timer from firing the screen switch again.
+            // Stopping first keeps the repeating timer from firing again. The timer fires on a
+            // thread-pool thread, so the screen switch is left to Update on the game thread.
             timer.Stop();
-            MainGame.screenManager.ActivateScreenByName(typeof(MenuScreen).Name);
+            timeElapsed = true;
         }
 
 
@@ -58,6 +60,11 @@ namespace BririNix.Screens
                 // Tap, Escape or Enter skip the wait through the same path, so the timer is also
                 // stopped.
                 timer_Elapsed(null, null);
+            }
+            if (timeElapsed)
+            {
+                timeElapsed = false;
+                MainGame.screenManager.ActivateScreenByName(typeof(MenuScreen).Name);
             }
             // The effect's current value replaces the logo scale every frame.
             logoSprite.Scale = zoomEffect.Update(gameTime);

@@ -101,12 +101,12 @@ namespace BririNix.Classes.Message
         /// <param name="_time"></param>
         public void Show(MessageType _messageType, string _text = "", string _scores = "", double _time = 500, bool _isModal = false)
         {
-            isModal = _isModal;
             // Evolution messages are always allowed to replace a visible message; every other type
             // is dropped while one is still on screen.
             if (isVisible && _messageType != MessageType.EvoSilver && _messageType != MessageType.EvoGreen &&
                     _messageType != MessageType.EvoOrange && _messageType != MessageType.EvoViolet)
                 return;
+            isModal = _isModal;
 
             //Время показа
             time = _time;

@@ -127,8 +127,8 @@ namespace BririNix.Classes.Storage
                     }
                     catch { }
                     stream.Close();
-                    container.Dispose();
                 }
+                container.Dispose();
             }
             catch { }
             // Reset after every outcome, including errors swallowed above, so later loads and

@@ -805,12 +805,12 @@ namespace BririNix.Classes.World
 						// The target drawing position is recomputed from the grid slot every
 						// frame, so moving a rune in the array is enough to animate it.
 						tempcell.newposition = new Vector2(x * cellSize.X, y * cellSize.Y) + worldOffset;
-						tempcell.Update(gameTime);
+						if (tempcell.lastUpdate != lastUpdate) tempcell.Update(gameTime);
 
 						if (tempcell.IsMoved) check = false;
 
 						// The lastUpdate stamp stops a rune moved forward in this frame from being
-						// moved again when the loop reaches its new slot.
+						// updated and moved again when the loop reaches its new slot.
 						if (tempcell.lastUpdate != lastUpdate && !tempcell.isStoun && !tempcell.makeRemove)
 						{
 							tempcell.lastUpdate = lastUpdate;

@@ -72,6 +72,9 @@ namespace BririNix.Managers.Audio
         internal void UnloadContent()
         {
             StopMusic();
+            foreach (var sound in sounds.Values)
+                foreach (var instance in sound.Sounds)
+                    instance.Dispose();
             sounds.Clear();
             musics.Clear();
         }

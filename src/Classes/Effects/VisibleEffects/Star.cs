@@ -22,6 +22,8 @@ namespace BririNix.Classes.Effects.VisibleEffects
             starleft = new Sprite(MainGame.instance.starTexture, _position) { Scale = _scale };
 
             starright = new Sprite(MainGame.instance.starTexture, _position) { Scale = _scale };
+            Position = _position;
+            Scale = _scale;
         }
 
         public void Update(GameTime gameTime)
