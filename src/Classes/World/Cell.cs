@@ -22,7 +22,7 @@ namespace BririNix.Classes.World
 		public Vector2          position;
 		public Vector2          newposition;
 
-		private Vector2         BririNixcale = Vector2.One;
+		private Vector2         cubeScale = Vector2.One;
         public Vector2          scale = Vector2.One;
 
 		private Vector2         frameScale = Vector2.One;
@@ -159,7 +159,7 @@ namespace BririNix.Classes.World
 				jumpEffectCell.Run(0.4f);
 			}
 			
-			BririNixcale = jumpEffectCell.Update(gameTime);
+			cubeScale = jumpEffectCell.Update(gameTime);
 
 			if (makeRemove)
 			{
@@ -213,7 +213,7 @@ namespace BririNix.Classes.World
 				
 				if (!jumpEffectFocused.Finished()) 
 				{
-                    frameScale = BririNixcale = jumpEffectFocused.Update(gameTime);
+                    frameScale = cubeScale = jumpEffectFocused.Update(gameTime);
 					
 					// While the focus bounce plays, the vibrate and rotation logic below is
 					// skipped for this frame.
@@ -228,7 +228,7 @@ namespace BririNix.Classes.World
 							jumpEffectVibrate.Run(1.5f, true, true);
 						}
 
-                        frameScale = BririNixcale = jumpEffectVibrate.Update(gameTime);
+                        frameScale = cubeScale = jumpEffectVibrate.Update(gameTime);
 
 						// Tilt follows the vibrate pulse: a scale of 0.95 gives a rotation of
 						// +0.05 rad, and 1.05 gives -0.05 rad.
@@ -253,13 +253,13 @@ namespace BririNix.Classes.World
 			}
 			else 
 			{
-				MainGame.spriteBatch.Draw(MainGame.instance.cellsTexture, position, cubeRectangle, Color.White, rotation, World.cellOrigin, scale.X < 1f ? scale : BririNixcale, SpriteEffects.None, 0);
+				MainGame.spriteBatch.Draw(MainGame.instance.cellsTexture, position, cubeRectangle, Color.White, rotation, World.cellOrigin, scale.X < 1f ? scale : cubeScale, SpriteEffects.None, 0);
 			
 				// The ice overlay marks cells that need more than one hit. Level drops through the
 				// setter, which starts removal at 0.
 				if (Level > 1) 
 				{
-                    MainGame.spriteBatch.Draw(MainGame.instance.iceTexture, position, null, Color.White, 0f, World.cellOrigin, scale.X < 1f ? scale : BririNixcale, SpriteEffects.None, 0);
+                    MainGame.spriteBatch.Draw(MainGame.instance.iceTexture, position, null, Color.White, 0f, World.cellOrigin, scale.X < 1f ? scale : cubeScale, SpriteEffects.None, 0);
 				}
 			}
 		}

@@ -700,7 +700,7 @@ namespace BririNix.Classes.World
 		/// same colour that are not being removed. Stamping lastCheck before recursing stops the
 		/// fill from looping back.
 		/// </summary>
-		private void CheckCell(int x, int y, Cell cell, List<Vector2> _BririNix)
+		private void CheckCell(int x, int y, Cell cell, List<Vector2> _cubes)
 		{
 			int _x = x - 1;
 			int _y = y;
@@ -716,8 +716,8 @@ namespace BririNix.Classes.World
 				{
 					testCell.lastCheck = cell.lastCheck;
 
-					_BririNix.Add(new Vector2(_x, _y));
-					CheckCell(_x, _y, testCell, _BririNix);
+					_cubes.Add(new Vector2(_x, _y));
+					CheckCell(_x, _y, testCell, _cubes);
 				}
 			}
 
@@ -735,8 +735,8 @@ namespace BririNix.Classes.World
 				{
 					testCell.lastCheck = cell.lastCheck;
 
-					_BririNix.Add(new Vector2(_x, _y));
-					CheckCell(_x, _y, testCell, _BririNix);
+					_cubes.Add(new Vector2(_x, _y));
+					CheckCell(_x, _y, testCell, _cubes);
 				}
 			}
 
@@ -754,8 +754,8 @@ namespace BririNix.Classes.World
 				{
 					testCell.lastCheck = cell.lastCheck;
 
-					_BririNix.Add(new Vector2(_x, _y));
-					CheckCell(_x, _y, testCell, _BririNix);
+					_cubes.Add(new Vector2(_x, _y));
+					CheckCell(_x, _y, testCell, _cubes);
 				}
 			}
 
@@ -773,8 +773,8 @@ namespace BririNix.Classes.World
 				{
 					testCell.lastCheck = cell.lastCheck;
 
-					_BririNix.Add(new Vector2(_x, _y));
-					CheckCell(_x, _y, testCell, _BririNix);
+					_cubes.Add(new Vector2(_x, _y));
+					CheckCell(_x, _y, testCell, _cubes);
 				}
 			}
 		}
