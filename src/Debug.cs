@@ -27,7 +27,7 @@ public class Debug
     public bool visible;
 
     SpriteBatch spriteBatch;
-    SpriteFont SegoeUIMono;
+    SpriteFont font;
     #endregion
 
     #region Методы
@@ -36,7 +36,7 @@ public class Debug
         Instance = new Debug()
         {
             spriteBatch = _spriteBatch,
-            SegoeUIMono = content.Load<SpriteFont>("Font\\Thickhead")
+            font = content.Load<SpriteFont>("Font\\Thickhead")
         };
     }
 
@@ -89,7 +89,7 @@ public class Debug
             frames++;
 
             spriteBatch.Begin();
-            spriteBatch.DrawString(SegoeUIMono, debugText, new Vector2(10, 10), Color.Red);
+            spriteBatch.DrawString(font, debugText, new Vector2(10, 10), Color.Red);
             spriteBatch.End();
         }
     }

@@ -8,7 +8,7 @@ using System.Linq;
 public static class SpriteExtension
 {
     public static bool catchFocus;
-    public static Sprite f;
+    public static Sprite focusedSprite;
 
     /// <summary>
     /// Hover or touch test shared through static state: only one sprite per frame can claim focus,
@@ -25,7 +25,7 @@ public static class SpriteExtension
             // reporting focus; others under the pointer do not.
             if (isDown)
             {
-                if (f == sprite)
+                if (focusedSprite == sprite)
                 {
                     result = true;
                 }
@@ -36,7 +36,7 @@ public static class SpriteExtension
                 // this frame.
                 catchFocus = true;
                 result = true;
-                f = sprite;
+                focusedSprite = sprite;
             }
         }
 

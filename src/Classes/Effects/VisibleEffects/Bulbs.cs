@@ -8,16 +8,16 @@ namespace BririNix.Classes.Effects.VisibleEffects
     {
         public int particles = 10;
         public Vector2 speed = new Vector2(-0.8f, 0.6f);
-        List<EffectParticle> dustParticles;
+        List<EffectParticle> bulbParticles;
         Random random = new Random();
 
         public Bulbs()
         {
-            dustParticles = new List<EffectParticle>();
+            bulbParticles = new List<EffectParticle>();
 
             for (int i = 0; i < particles; i++)
             {
-                dustParticles.Add(GetNewPosition(
+                bulbParticles.Add(GetNewPosition(
                     new EffectParticle(MainGame.instance.content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(@"Textures\Background\object")),
                     true
                     ));
@@ -51,45 +51,45 @@ namespace BririNix.Classes.Effects.VisibleEffects
 
         public override void Update(GameTime gameTime)
         {
-            for (int i = 0; i < dustParticles.Count; i++)
+            for (int i = 0; i < bulbParticles.Count; i++)
             {
-                dustParticles[i].Position += dustParticles[i].speed * dustParticles[i].acceleration;
+                bulbParticles[i].Position += bulbParticles[i].speed * bulbParticles[i].acceleration;
                 // a0 is an angle in degrees feeding the sine sway added to X below.
-                dustParticles[i].a0 += dustParticles[i].a0Increment;
-                double angle = (double)dustParticles[i].a0 * Math.PI / (double)180;
+                bulbParticles[i].a0 += bulbParticles[i].a0Increment;
+                double angle = (double)bulbParticles[i].a0 * Math.PI / (double)180;
 
                 double sin = (double)1 * Math.Sin(angle);
-                dustParticles[i].Position += new Vector2((float)sin, 0);
+                bulbParticles[i].Position += new Vector2((float)sin, 0);
 
                 float timeSecondsElapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
                 // Adds elapsed seconds plus a fixed per-frame step, so spin speed depends partly
                 // on frame rate.
-                dustParticles[i].Rotation += timeSecondsElapsed + dustParticles[i].rotationIncrement;
+                bulbParticles[i].Rotation += timeSecondsElapsed + bulbParticles[i].rotationIncrement;
                 const float radiansInCircle = (float)(2 * Math.PI);
-                dustParticles[i].Rotation = dustParticles[i].Rotation % radiansInCircle;
+                bulbParticles[i].Rotation = bulbParticles[i].Rotation % radiansInCircle;
 
                 // The 100-pixel margin lets a particle leave the screen fully before it is
                 // recycled.
-                if (dustParticles[i].Position.Y > (MainGame.fullScreenRectangle.Y + MainGame.fullScreenRectangle.Height + 100) ||
-                    dustParticles[i].Position.X < (MainGame.fullScreenRectangle.X - 100))
+                if (bulbParticles[i].Position.Y > (MainGame.fullScreenRectangle.Y + MainGame.fullScreenRectangle.Height + 100) ||
+                    bulbParticles[i].Position.X < (MainGame.fullScreenRectangle.X - 100))
                 {
-                    GetNewPosition(dustParticles[i]);
+                    GetNewPosition(bulbParticles[i]);
                 }
             }
         }
 
         public override void Draw(GameTime gameTime)
         {
-            for (int i = 0; i < dustParticles.Count; i++)
+            for (int i = 0; i < bulbParticles.Count; i++)
             {
                 MainGame.spriteBatch.Draw(
-                    dustParticles[i].Texture,
-                    dustParticles[i].Position,
-                    dustParticles[i].SourceRectangle,
-                    dustParticles[i].color * dustParticles[i].alpha,
-                    dustParticles[i].Rotation,
+                    bulbParticles[i].Texture,
+                    bulbParticles[i].Position,
+                    bulbParticles[i].SourceRectangle,
+                    bulbParticles[i].color * bulbParticles[i].alpha,
+                    bulbParticles[i].Rotation,
                     Vector2.Zero,
-                    dustParticles[i].Scale.X,
+                    bulbParticles[i].Scale.X,
                     Microsoft.Xna.Framework.Graphics.SpriteEffects.None,
                     0);
             }
