@@ -260,7 +260,7 @@ namespace BririNix
 
             }
 
-            gameStatusStorage.gameStatus.MusicVolume = audioManager.GetMusicVolume(); ;
+            gameStatusStorage.gameStatus.MusicVolume = audioManager.GetMusicVolume();
             gameStatusStorage.gameStatus.SoundVolume =  audioManager.GetSoundVolume();
 
             // Volumes are saved even when there is no world, so settings survive without a running

@@ -15,8 +15,7 @@ namespace BririNix.Helper
             try
             {
                 Intent intent = new Intent(Intent.ActionView, Uri.Parse(url));
-                var context = (Android.Content.Context)Game.Activity;
-                context.StartActivity(intent);
+                Game.Activity.StartActivity(intent);
             }
             catch
             {

@@ -77,7 +77,7 @@ namespace BririNix.Classes.World
 				if (cells[i] != null) 
 				{
 					// Slot i sits i cells behind position, opposite to the firing direction.
-					cells[i].newposition    = position - direction * World.cellSize * (float)i;
+					cells[i].newposition    = position - direction * World.cellSize * i;
 				}
 			}
 		}
@@ -100,7 +100,7 @@ namespace BririNix.Classes.World
 						{
 							// The loop checks every cell along the line, starting one step past
 							// areaPoint.
-							Vector2         tposition = areaPoint + direction * (float)i + direction;
+							Vector2         tposition = areaPoint + direction * i + direction;
 							
 							if (World.area[(int)tposition.X, (int)tposition.Y] != null) 
 							{
@@ -113,7 +113,7 @@ namespace BririNix.Classes.World
 					{
 						for (int i = 0 ; i < World.worldSizeY; i ++) 
 						{
-							Vector2         tposition = areaPoint + direction * (float)i + direction;
+							Vector2         tposition = areaPoint + direction * i + direction;
 							
 							if (World.area[(int)tposition.X, (int)tposition.Y] != null) 
 							{
@@ -176,7 +176,7 @@ namespace BririNix.Classes.World
 			{
 				// Generate places cells directly with no travel animation, since position and
 				// newposition are set equal.
-				cells[i].position       = position - direction * World.cellSize * (float)i;
+				cells[i].position       = position - direction * World.cellSize * i;
 				cells[i].newposition    = cells[i].position;
 			}
 		}
@@ -192,7 +192,7 @@ namespace BririNix.Classes.World
 			for (int i = 0; i < World.visibleCubeCount; i ++)
 			{
 				// Targets are reassigned every frame, so cells slide forward after a shot.
-				cells[i].newposition    = position - direction * World.cellSize * (float)i;
+				cells[i].newposition    = position - direction * World.cellSize * i;
 				cells[i].Update(gameTime);
 			}
 		}

@@ -273,7 +273,7 @@ namespace BririNix.Managers.Input
             if (_currentTouchState.Position != Vector2.Zero)
                 return _currentTouchState.Position;
             else
-                return new Vector2((float)_currentMouseState.X, (float)_currentMouseState.Y);
+                return new Vector2(_currentMouseState.X, _currentMouseState.Y);
         }
 
         public Vector2 GetPointToScreen()

@@ -66,7 +66,7 @@ namespace BririNix.Classes.Effects.PhizicsEffects
             {
                 // Starts partway toward max: with max 1 and a divisor of 5..9, the start is 0.8 to
                 // about 0.89.
-                effectResult = max - (max / (float)MainGame.rnd.Next(5, 10));
+                effectResult = max - (max / MainGame.rnd.Next(5, 10));
             }
             else
             {

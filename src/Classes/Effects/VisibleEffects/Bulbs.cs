@@ -56,9 +56,9 @@ namespace BririNix.Classes.Effects.VisibleEffects
                 bulbParticles[i].Position += bulbParticles[i].speed * bulbParticles[i].acceleration;
                 // a0 is an angle in degrees feeding the sine sway added to X below.
                 bulbParticles[i].a0 += bulbParticles[i].a0Increment;
-                double angle = (double)bulbParticles[i].a0 * Math.PI / (double)180;
+                double angle = bulbParticles[i].a0 * Math.PI / 180;
 
-                double sin = (double)1 * Math.Sin(angle);
+                double sin = Math.Sin(angle);
                 bulbParticles[i].Position += new Vector2((float)sin, 0);
 
                 float timeSecondsElapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;

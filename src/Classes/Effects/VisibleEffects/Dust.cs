@@ -53,9 +53,9 @@ namespace BririNix.Classes.Effects.VisibleEffects
             {
                 dustParticles[i].Position += dustParticles[i].speed * dustParticles[i].acceleration;
                 dustParticles[i].a0 += dustParticles[i].a0Increment;
-                double angle = (double)dustParticles[i].a0 * Math.PI / (double)180;
+                double angle = dustParticles[i].a0 * Math.PI / 180;
 
-                double sin = (double)1 * Math.Sin(angle);
+                double sin = Math.Sin(angle);
                 dustParticles[i].Position += new Vector2((float)sin, 0);
                 dustParticles[i].alpha += dustParticles[i].alphaIncrement;
                 // Flipping the step at each bound keeps alpha swinging around the 0 to 1 range

@@ -21,7 +21,7 @@ namespace BririNix.Classes.Effects.VisibleEffects
         public void Draw(SpriteBatch spriteBatch, Color color, Texture2D texture, Texture2D cap)
         {
             Vector2 diff = B - A;
-            float angle = (float)Math.Atan2((double)diff.Y, (double)diff.X);
+            float angle = (float)Math.Atan2(diff.Y, diff.X);
 
             // Thickness is divided by 8, so the textures are scaled to be drawn at that fraction
             // of their size.
@@ -32,7 +32,7 @@ namespace BririNix.Classes.Effects.VisibleEffects
             Vector2 textureOrg = new Vector2(0, texture.Height / 2f);
             // X scale equals the segment length, stretching the center texture pixel by pixel from
             // A to B.
-            Vector2 scale = new Vector2((float)diff.Length(), th);
+            Vector2 scale = new Vector2(diff.Length(), th);
 
             spriteBatch.Draw(texture, A, null, color, angle, textureOrg, scale, SpriteEffects.None, 0.0f);
             spriteBatch.Draw(cap, A, null, color, angle, capOrgin, th, SpriteEffects.None, 0.0f);
