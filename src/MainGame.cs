@@ -67,10 +67,10 @@ namespace BririNix
         public static float mouseYOffset = 0;
 
         /// <summary>
-        /// Same size as Constants.NATIVE_RESOLUTION; scaling and the mouse offsets assume both
-        /// match.
+        /// The playfield size from Constants.NATIVE_RESOLUTION; scaling and the mouse offsets rest
+        /// on it.
         /// </summary>
-        public static Vector2 NativeResolution = new Vector2(768, 1024);
+        public static Vector2 NativeResolution = Constants.NATIVE_RESOLUTION;
         public static Vector2 ScreenOrigin = new Vector2(NativeResolution.X / 2, NativeResolution.Y / 2);
 
         public static Random rnd = new System.Random(DateTime.Now.Millisecond);

@@ -67,10 +67,10 @@ namespace BririNix.Classes.World
 			cell.direction  = CellDirections.Collector;
 			cell.speed      = direction;
 
-			// The new cell goes to the front, and the old index 2 is dropped to keep the list at
-			// its length. This needs at least two cells already present.
+			// The new cell goes to the front, and the cell pushed past lengthCubeCollection is
+			// dropped to keep the list at its length. This needs at least two cells already present.
 			cells.Insert(0, cell);
-			cells.RemoveAt(2);
+			cells.RemoveAt(lengthCubeCollection);
 
 			for (int i = 0; i < World.visibleCubeCount; i ++)
 			{
