@@ -121,8 +121,8 @@ namespace BririNix.Classes.World
 		public void Update (GameTime gameTime)
 		{
 			cubeRectangle.Y = (int)World.cellSize.Y * (int)color;
-			// Column is clamped to at least 1 here; lines 137-145 then override it for None
-			// (column 1) and Collector (column 0).
+			// Column is clamped to at least 1 here; the direction checks below then override it
+			// for None (column 1) and Collector (column 0).
 			cubeRectangle.X = (int)World.cellSize.X * Math.Max(1, (int)direction);
 
 			float distance = Vector2.Distance(position, newposition);
